@@ -13,6 +13,7 @@ public class InGameStopwatch
     {
         // Reset before Start so every timing begins at zero instead of adding to the previous run.
         stopwatch.Reset();
+        timingLabel = null;
         stopwatch.Start();
     }
 
@@ -36,7 +37,6 @@ public class InGameStopwatch
 
     public void StopWithTimingSending(string label)
     {
-        // The label stays set after this call, so later sends without a label reuse it.
         timingLabel = label;
         Stop();
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using PlayFab;
 using PlayFab.ClientModels;
 using Facebook.Unity;
@@ -21,6 +22,17 @@ public abstract class PlayfabLogin
     {
         if (loginState.LoggedIn)
         {
+            PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest { StatisticNames = new List<string> { "BestScore" } }, result =>
+            {
+                foreach (StatisticValue statistic in result.Statistics)
+                {
+                    // The best score kept on PlayFab only raises the local one, as the platform pulls do.
+                    if (DataManager.Instance.GameData.BestScore < statistic.Value)
+                    {
+                        DataManager.Instance.GameData.BestScore = statistic.Value;
+                    }
+                }
+            }, error => Debug.Log("PlayFab: " + error.ErrorMessage));
         }
     }
 

@@ -53,9 +53,7 @@ public class Reward : MonoBehaviour {
         // The loop continues while the interval is zero or more, so 00:00:00 is shown before
         // unlocking.
         while (timeInterval.TotalSeconds >= 0) {
-            // Only hours, minutes and seconds are displayed, so a cooldown of a day or more loses
-            // its days in the label.
-            infoPanel.text = string.Format("{0:00}:{1:00}:{2:00}", timeInterval.Hours, timeInterval.Minutes, timeInterval.Seconds);
+            infoPanel.text = string.Format("{0:00}:{1:00}:{2:00}", (int)timeInterval.TotalHours, timeInterval.Minutes, timeInterval.Seconds);
             // Unscaled time keeps the countdown running at real speed when Time.timeScale is
             // changed.
             timeInterval = timeInterval.Subtract(TimeSpan.FromSeconds(Time.unscaledDeltaTime));
