@@ -14,6 +14,7 @@ public class AmazonLeaderboard : Leaderboard
 
     public override void LoadScores()
     {
+        AGSLeaderboardsClient.RequestScoresCompleted -= OnRequestScoresCompleted;
         AGSLeaderboardsClient.RequestScoresCompleted += OnRequestScoresCompleted;
 
         // Requests friends' all-time scores for the stored leaderboard id.

@@ -92,5 +92,9 @@ public abstract class PlayfabLogin
         {
             LinkFacebookAccountIfNeeded(loginState);
         }
+        else
+        {
+            LoginWithFacebook();
+        }
     }
 }

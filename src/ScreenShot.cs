@@ -30,6 +30,7 @@ public class ScreenShot : MonoBehaviour
         share.UpdateScreen();
 
         RenderTexture rt = new RenderTexture(resWidth, resHeight, 24);
+        Destroy(screenshotCamera.targetTexture);
         screenshotCamera.targetTexture = rt;
 
         Texture2D screenShot = new Texture2D(resWidth, resHeight, TextureFormat.RGB24, false);

@@ -108,11 +108,17 @@ namespace UnityEngine
 
     public class WWW
     {
+        private HttpClient client = new HttpClient();
         private Task<HttpResponseMessage> request;
 
         public WWW(string url)
         {
-            request = new HttpClient().GetAsync(url);
+            request = client.GetAsync(url);
+        }
+
+        public void Dispose()
+        {
+            client.Dispose();
         }
 
         public bool isDone

@@ -70,6 +70,7 @@ namespace Meldera{
 
             // A timeout counts as offline even if the request would later succeed.
             fullConnectionCheck = !failed && string.IsNullOrEmpty(www.error);
+            www.Dispose();
             action(fullConnectionCheck);
         }
 
