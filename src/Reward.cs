@@ -63,7 +63,7 @@ public class Reward : MonoBehaviour {
     }
 
     private void UnlockAfterTimer() {
-        timeInterval = TimeSpan.FromSeconds(0);
+        timeInterval = TimeSpan.Zero;
         SetInfoPanelWithRewardingAmount();
     }   
 }
